@@ -39,7 +39,8 @@ namespace CleanService
             {
                 //Thread para não blockar o fluxo global do Serviço
                 threadServico = new Thread(new ThreadStart(VerificarAgendamentos));
-                // The thread is a foreground thread, so it keeps the process alive until it ends.
+                // Background thread, so it ends with the process when the service stops.
+                threadServico.IsBackground = true;
                 threadServico.Start();
             }
             catch (Exception ex)

@@ -86,6 +86,7 @@ namespace Repositorio.Services.AgendamentoCleanService
                                 //Iniciar a thread para processar o registro atual do agendamento, o mesmo será executado assim que a hora atual  esteja no intervalo maximo de 1 hora a partir da hora atual
                                 if (threadDelegate == null) threadDelegate = new ThreadStart(() => this.DeletarRegistro(agendamento, DiferencaHoraExecucaoInicial));
                                 Thread newThread = new Thread(threadDelegate);
+                                newThread.IsBackground = true;
                                 newThread.Start();
                             }
                             else if (DiferencaHoraExecucaoInicial < new TimeSpan(0) && DiferencaHoraExecucaoFinal > new TimeSpan(0))
@@ -97,6 +98,7 @@ namespace Repositorio.Services.AgendamentoCleanService
                                 //Iniciar a thread para processar o registro atual do agendamento
                                 if (threadDelegate1 == null) threadDelegate1 = new ThreadStart(() => this.DeletarRegistro(agendamento, new TimeSpan(0)));
                                 Thread newThread1 = new Thread(threadDelegate1);
+                                newThread1.IsBackground = true;
                                 newThread1.Start();
                             }
                         }

@@ -36,8 +36,8 @@ namespace Repositorio.Services.Maintenance
 
         /// <summary>
         /// Takes the flags, file name and folder from the settings class for the service.
-        /// AverbacaoService has no case here, so every flag stays false and the name and path stay
-        /// null, which turns all logging off.
+        /// AverbacaoService has no file settings, so its name and path stay null and it logs to the
+        /// database only.
         /// </summary>
         public LogIncluir(enuCodigoServico pCodigoServico)
         {
@@ -68,6 +68,15 @@ namespace Repositorio.Services.Maintenance
                         cCaminhoLog = o.CaminhoLog;
                         break;
                     }
+                case enuCodigoServico.AverbacaoService:
+                    {
+                        AverbacaoService o = new AverbacaoService();
+                        bLogServicoDebug = o.logDebug;
+                        bLogServicoError = o.logError;
+                        bLogServicoWarning = o.logWarning;
+                        bLogServicoSQL = o.logSQL;
+                        break;
+                    }
             }
 
             // The timestamp is fixed when the object is built, so one instance writes one file for
@@ -86,16 +95,16 @@ namespace Repositorio.Services.Maintenance
         public void GravarLog(enuTipoLog pTipoLog,
                               String pRotina,
                               String pMensagem,
-                              int? pTipoDocumento,
-                              int? pGrupo,
-                              int? pEmpresa,
-                              int? pFilial,
-                              int? pUnidade,
-                              int? pDiferenciadorNumero,
-                              int? pSerie,
-                              int? pNumeroSequencia,
-                              String pCnpjCpfCodigoEmissor,
-                              DateTime? pDtEmissao
+                              int? pTipoDocumento = null,
+                              int? pGrupo = null,
+                              int? pEmpresa = null,
+                              int? pFilial = null,
+                              int? pUnidade = null,
+                              int? pDiferenciadorNumero = null,
+                              int? pSerie = null,
+                              int? pNumeroSequencia = null,
+                              String pCnpjCpfCodigoEmissor = null,
+                              DateTime? pDtEmissao = null
                               )
         {
             if (bLogArquivo)
