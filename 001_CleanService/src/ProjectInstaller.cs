@@ -48,7 +48,7 @@ namespace CleanService
             string baseUrl = this.Context.Parameters["Url"];
 
             #region Rescreve a String de Conexão
-            ConnectionStringSettings conStringSettings = new ConnectionStringSettings("connDB", "Server=" + dbHost + ";port=" + dbPort + ";Database=" + dbName + ";User Id=postgres;", "Npgsql");
+            ConnectionStringSettings conStringSettings = new ConnectionStringSettings("ConnDB", "Server=" + dbHost + ";port=" + dbPort + ";Database=" + dbName + ";User Id=postgres;", "Npgsql");
             #endregion
 
             #region Endereço para gravação do ConnectionString

@@ -97,6 +97,7 @@ namespace QuickConfigParametro
 
                     case "VALORPARAMETRO":
                         dgvParametro.Columns[i].HeaderText = "Valor parâmetro";
+                        dgvParametro.Columns[i].ReadOnly = false;
                         dgvParametro.Columns[i].Width = 400;
                         dgvParametro.Columns[i].Visible = true;
                         break;

@@ -6,16 +6,28 @@ namespace Repositorio.Util
 {
     public static class Arquivo
     {
+        #region Propriedades
+
+        /// <summary>
+        /// Bloqueio das gravações: várias threads gravam no mesmo arquivo de log.
+        /// </summary>
+        private static readonly object bloqueioArquivo = new object();
+
+        #endregion
+
         #region Métodos
 
         /// <summary>
         /// Acrescenta o texto como uma linha ao arquivo, criando a pasta e o arquivo quando não
-        /// existem.
+        /// existem. Uma linha por vez quando chamado de várias threads.
         /// </summary>
         public static void GravarArquivo(string caminho, string nomeArquivo, string texto)
         {
-            Directory.CreateDirectory(caminho);
-            File.AppendAllText(Path.Combine(caminho, nomeArquivo), texto + Environment.NewLine);
+            lock (bloqueioArquivo)
+            {
+                Directory.CreateDirectory(caminho);
+                File.AppendAllText(Path.Combine(caminho, nomeArquivo), texto + Environment.NewLine);
+            }
         }
 
         /// <summary>

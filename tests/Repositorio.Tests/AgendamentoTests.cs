@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Repositorio.DAL.Funcoes;
@@ -10,6 +11,11 @@ namespace Repositorio.Tests
 {
     public class AgendamentoTests
     {
+        public AgendamentoTests()
+        {
+            Banco.Executar("delete from agendamentodelecaoregistro; delete from logservico where codigoservico = 2");
+        }
+
         private static void PrepararTabela()
         {
             Banco.Executar("drop table if exists registroteste; create table registroteste (id serial primary key, dtregistro timestamp)");
@@ -17,11 +23,10 @@ namespace Repositorio.Tests
             Banco.Executar("insert into registroteste (dtregistro) select localtimestamp - interval '2 days' from generate_series(1, 2)");
         }
 
-        private static void Agendar(int sequencia, string tabela, string horaFinal)
+        private static void Agendar(int sequencia, string tabela, string horaFinal, int lote = 2)
         {
-            Banco.Executar("delete from agendamentodelecaoregistro; delete from logservico where codigoservico = 2");
             Banco.Executar("insert into agendamentodelecaoregistro (sequencia, nometabela, campodatafiltro, qtddiapermanece, qtddelecaoregistro, hrexecucaoinicial, hrexecucaofinal, ativoinativo, executardomingo, executarsegunda, executarterca, executarquarta, executarquinta, executarsexta, executarsabado) " +
-                           "values (@p0, @p1, 'dtregistro', 10, 2, current_date, " + horaFinal + ", 1, 1, 1, 1, 1, 1, 1, 1)", sequencia, tabela);
+                           "values (@p0, @p1, 'dtregistro', 10, @p2, current_date, " + horaFinal + ", 1, 1, 1, 1, 1, 1, 1, 1)", sequencia, tabela, lote);
             Banco.Logs(2, true);
         }
 
@@ -45,6 +50,36 @@ namespace Repositorio.Tests
             Assert.Equal(0L, Banco.Consultar("select count(*) from registroteste where dtregistro < localtimestamp - interval '10 days'").Single());
             var lotes = Banco.Mensagens(2).Where(m => m.StartsWith("Os registros da tabela registroteste foram excluidos")).ToList();
             Assert.Equal(new[] { "2", "2", "1", "0" }, lotes.Select(m => m.Substring(m.LastIndexOf(' ') + 1).TrimEnd('.')));
+        }
+
+        [Fact]
+        public void VerificarAgendamentos_DoisAgendamentosComLogEmArquivoExcluemAsDuasTabelas()
+        {
+            string pasta = Path.Combine(Path.GetTempPath(), "logagendamento" + Guid.NewGuid().ToString("N"));
+            PrepararTabela();
+            Banco.Executar("drop table if exists registroteste2; create table registroteste2 as select * from registroteste");
+            Banco.Executar("insert into registroteste2 (dtregistro) select localtimestamp - interval '30 days' from generate_series(1, 20)");
+            Agendar(1, "registroteste", "current_date + time '23:59:59'");
+            Agendar(3, "registroteste2", "current_date + time '23:59:59'", 1);
+            Banco.Parametro(2, "logArquivo", "true");
+            Banco.Parametro(2, "CaminhoLog", pasta);
+            try
+            {
+                new Agendamento().VerificarAgendamentos();
+                AguardarFim(1);
+                AguardarFim(3);
+            }
+            finally
+            {
+                Banco.Parametro(2, "logArquivo", "false");
+            }
+
+            Assert.Equal(2L, Banco.Consultar("select count(*) from registroteste").Single());
+            Assert.Equal(2L, Banco.Consultar("select count(*) from registroteste2").Single());
+            Assert.Empty(Banco.Consultar("select mensagem from logservico where codigoservico = 2 and tipolog = 2"));
+            string texto = File.ReadAllText(Directory.GetFiles(pasta).Single());
+            Assert.Contains("tabela registroteste foram excluidos", texto);
+            Assert.Contains("tabela registroteste2 foram excluidos", texto);
         }
 
         [Fact]

@@ -20,16 +20,21 @@ namespace Repositorio.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CleanService.exe"), servico);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CleanService.exe.config"), servico + ".config");
 
-            var instalador = new ProjectInstaller();
-            instalador.Context = new InstallContext();
-            instalador.Context.Parameters["DbHost"] = "127.0.0.1";
-            instalador.Context.Parameters["DbPort"] = "5433";
-            instalador.Context.Parameters["DbName"] = "BancoNovo";
-            instalador.Context.Parameters["assemblypath"] = servico;
-            instalador.Install(new Hashtable());
+            // A segunda instalação corrige a primeira.
+            foreach (string banco in new[] { "BancoErrado", "BancoNovo" })
+            {
+                var instalador = new ProjectInstaller();
+                instalador.Context = new InstallContext();
+                instalador.Context.Parameters["DbHost"] = "127.0.0.1";
+                instalador.Context.Parameters["DbPort"] = "5433";
+                instalador.Context.Parameters["DbName"] = banco;
+                instalador.Context.Parameters["assemblypath"] = servico;
+                instalador.Install(new Hashtable());
+            }
 
             var conexoes = ConfigurationManager.OpenExeConfiguration(servico).ConnectionStrings.ConnectionStrings
                 .Cast<ConnectionStringSettings>().Where(c => c.Name.Equals("ConnDB", StringComparison.OrdinalIgnoreCase)).ToList();
+            Assert.Equal("ConnDB", conexoes.Single().Name);
             Assert.Equal("Server=127.0.0.1;port=5433;Database=BancoNovo;User Id=postgres;", conexoes.Single().ConnectionString);
         }
 

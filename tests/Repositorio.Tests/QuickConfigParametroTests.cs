@@ -35,11 +35,11 @@ namespace Repositorio.Tests
                 Assert.Equal(new[] { "CaminhoLog", "logDebug" }, grade.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["nomeparametro"].Value));
                 Assert.Equal(new[] { "nomeparametro", "valorparametro" }, grade.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Name));
 
-                // Fim da edição de um valor: a célula recebe o texto e a grade dispara CellEndEdit.
-                var celula = grade.Rows[1].Cells["valorparametro"];
-                celula.Value = "true";
-                typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(grade, new object[] { new DataGridViewCellEventArgs(celula.ColumnIndex, celula.RowIndex) });
+                // Edição de um valor como a grade a faz: célula atual, edição, texto novo e fim da edição.
+                grade.CurrentCell = grade.Rows[1].Cells["valorparametro"];
+                Assert.True(grade.BeginEdit(true));
+                grade.EditingControl.Text = "true";
+                grade.EndEdit();
             }
             Assert.Equal("true", Banco.Consultar("select valorparametro from gerenciamentoservico_parametro where codigoservico = 1 and nomeparametro = 'logDebug'").Single());
         }
