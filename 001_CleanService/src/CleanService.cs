@@ -18,6 +18,9 @@ namespace CleanService
 
         private Thread threadServico;
 
+        //Sinalizado no OnStop para encerrar o laço da thread do serviço
+        private readonly ManualResetEvent eventoParada = new ManualResetEvent(false);
+
         #endregion
 
         #region Construtores
@@ -37,6 +40,7 @@ namespace CleanService
         {
             try
             {
+                eventoParada.Reset();
                 //Thread para não blockar o fluxo global do Serviço
                 threadServico = new Thread(new ThreadStart(VerificarAgendamentos));
                 // Background thread, so it ends with the process when the service stops.
@@ -58,18 +62,19 @@ namespace CleanService
 
         protected override void OnStop()
         {
+            eventoParada.Set();
         }
 
         /// <summary>
-        /// Loops forever: one round of schedule checks, then a sleep. A failed round is logged and
-        /// the loop keeps going, so the next attempt waits a full interval. The interval is read
-        /// from agendamento.ParametroSistema after each round.
+        /// Loops until the service stops: one round of schedule checks, then a wait that OnStop ends.
+        /// A failed round is logged and the loop keeps going, so the next attempt waits a full
+        /// interval. The interval is read from agendamento.ParametroSistema after each round.
         /// </summary>
         private void VerificarAgendamentos()
         {
             Agendamento agendamento = new Agendamento();
 
-            while (true)
+            while (!eventoParada.WaitOne(0))
             {
                 try
                 {
@@ -85,7 +90,7 @@ namespace CleanService
                     EventoWindows.GravarEvento("CleanService", "ServicoLimpeza", "Message: " + Message + ";\r\n InnerException: " + InnerException + ";\r\n StackTrace: " + StackTrace, EventLogEntryType.Error);
                 }
                 //Busca Tempo de intervalo do serviço
-                Thread.Sleep(BuscaTempoPadrao(agendamento.ParametroSistema.TempoPadraoProcessamento));
+                eventoParada.WaitOne(BuscaTempoPadrao(agendamento.ParametroSistema.TempoPadraoProcessamento));
             }
         }
 
