@@ -23,10 +23,10 @@ namespace Repositorio.Tests
             Banco.Executar("insert into registroteste (dtregistro) select localtimestamp - interval '2 days' from generate_series(1, 2)");
         }
 
-        private static void Agendar(int sequencia, string tabela, string horaFinal, int lote = 2)
+        private static void Agendar(int sequencia, string tabela, string horaFinal, int lote = 2, string horaInicial = "current_date")
         {
             Banco.Executar("insert into agendamentodelecaoregistro (sequencia, nometabela, campodatafiltro, qtddiapermanece, qtddelecaoregistro, hrexecucaoinicial, hrexecucaofinal, ativoinativo, executardomingo, executarsegunda, executarterca, executarquarta, executarquinta, executarsexta, executarsabado) " +
-                           "values (@p0, @p1, 'dtregistro', 10, @p2, current_date, " + horaFinal + ", 1, 1, 1, 1, 1, 1, 1, 1)", sequencia, tabela, lote);
+                           "values (@p0, @p1, 'dtregistro', 10, @p2, " + horaInicial + ", " + horaFinal + ", 1, 1, 1, 1, 1, 1, 1, 1)", sequencia, tabela, lote);
             Banco.Logs(2, true);
         }
 
@@ -80,6 +80,23 @@ namespace Repositorio.Tests
             string texto = File.ReadAllText(Directory.GetFiles(pasta).Single());
             Assert.Contains("tabela registroteste foram excluidos", texto);
             Assert.Contains("tabela registroteste2 foram excluidos", texto);
+        }
+
+        [Fact]
+        public void VerificarAgendamentos_JanelaQuePassaDaMeiaNoiteExcluiJaAbertaOuAbrindoNaProximaHora()
+        {
+            // Hora final (meia-noite) anterior à inicial: a janela termina no dia seguinte.
+            PrepararTabela();
+            Banco.Executar("drop table if exists registroteste2; create table registroteste2 as select * from registroteste");
+            Agendar(4, "registroteste", "current_date", 2, "localtimestamp - interval '1 minute'");
+            Agendar(5, "registroteste2", "current_date", 2, "localtimestamp + interval '2 seconds'");
+
+            new Agendamento().VerificarAgendamentos();
+            AguardarFim(4);
+            AguardarFim(5);
+
+            Assert.Equal(2L, Banco.Consultar("select count(*) from registroteste").Single());
+            Assert.Equal(2L, Banco.Consultar("select count(*) from registroteste2").Single());
         }
 
         [Fact]

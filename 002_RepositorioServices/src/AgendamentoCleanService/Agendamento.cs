@@ -24,7 +24,7 @@ namespace Repositorio.Services.AgendamentoCleanService
         /// <summary>
         /// Sequences of schedules that already have a running thread. DeletarRegistro adds the
         /// sequence when it starts and removes it in its finally block, so each sequence gets only
-        /// one thread.
+        /// one thread. The list is shared by those threads: every access locks it.
         /// </summary>
         private List<int> SequenciaAgendamentoAtivo = new List<int>();
 
@@ -47,7 +47,9 @@ namespace Repositorio.Services.AgendamentoCleanService
                         this.log.GravarLog(LogIncluir.enuTipoLog.Debug, this + ".VerificarAgendamentos", mensagemLog);
 
                         //Validar se o agendamento atual já esta ativo
-                        if (!this.SequenciaAgendamentoAtivo.Contains(agendamento.sequencia))
+                        bool agendamentoAtivo;
+                        lock (this.SequenciaAgendamentoAtivo) agendamentoAtivo = this.SequenciaAgendamentoAtivo.Contains(agendamento.sequencia);
+                        if (!agendamentoAtivo)
                         {
                             //Verificar se o dia da semana que esta sendo executado o serviço atende uma das configurações de execução do agendamento
                             if ((DateTime.Now.DayOfWeek == DayOfWeek.Sunday && agendamento.executardomingo != 1) ||
@@ -71,9 +73,11 @@ namespace Repositorio.Services.AgendamentoCleanService
                             // Builds today's date with the schedule's time of day through the
                             // pt-BR "dd/MM/yyyy HH:mm:ss" format, then subtracts now. For example,
                             // at 08:20 with hrexecucaoinicial 09:00 the difference is 00:40, which
-                            // becomes the thread's wait.
+                            // becomes the thread's wait. A final hour earlier than the initial one
+                            // (a window past midnight) is taken on the next day.
                             var DiferencaHoraExecucaoInicial = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + agendamento.hrexecucaoinicial.ToString("HH:mm:ss", culture), culture) - DateTime.Now;
                             var DiferencaHoraExecucaoFinal = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + agendamento.hrexecucaofinal.ToString("HH:mm:ss", culture), culture) - DateTime.Now;
+                            if (agendamento.hrexecucaofinal.TimeOfDay < agendamento.hrexecucaoinicial.TimeOfDay) DiferencaHoraExecucaoFinal += new TimeSpan(1, 0, 0, 0);
 
                             // Starts the thread ahead of time only when the start is strictly
                             // between now and one hour from now. A difference of exactly zero or
@@ -137,7 +141,7 @@ namespace Repositorio.Services.AgendamentoCleanService
             string mensagemLog;
 
             //Adiciona o agendamento atual na lista de agendamento ativos
-            this.SequenciaAgendamentoAtivo.Add(agendamento.sequencia);
+            lock (this.SequenciaAgendamentoAtivo) this.SequenciaAgendamentoAtivo.Add(agendamento.sequencia);
 
             try
             {
@@ -152,9 +156,13 @@ namespace Repositorio.Services.AgendamentoCleanService
 
                 //Montar a hora inicial e final da configuração do agendamento
                 var culture = new System.Globalization.CultureInfo("pt-BR");
+                // The final hour is fixed here, on the next day when it is earlier than the initial
+                // one (a window past midnight).
+                var HoraExecucaoFinal = Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + agendamento.hrexecucaofinal.ToString("HH:mm:ss", culture), culture);
+                if (agendamento.hrexecucaofinal.TimeOfDay < agendamento.hrexecucaoinicial.TimeOfDay) HoraExecucaoFinal = HoraExecucaoFinal.AddDays(1);
 
                 //Enquanto não chega a hora fnal da configuração e não retorna registros a serem excluídos
-                while (Convert.ToDateTime(DateTime.Now.ToString("dd/MM/yyyy", culture) + " " + agendamento.hrexecucaofinal.ToString("HH:mm:ss", culture), culture) - DateTime.Now > new TimeSpan(0) && !TabelaVazio)
+                while (HoraExecucaoFinal - DateTime.Now > new TimeSpan(0) && !TabelaVazio)
                 {
                     //realiza a montagem da condição a partir dos dados do agendamento
                     fnc_agendamentodelecaoregistro_montarcondicao retornoMontagemCondicao;
@@ -220,7 +228,7 @@ namespace Repositorio.Services.AgendamentoCleanService
             finally
             {
                 //remove o agendamento atual da lista de agendamento ativos
-                this.SequenciaAgendamentoAtivo.Remove(agendamento.sequencia);
+                lock (this.SequenciaAgendamentoAtivo) this.SequenciaAgendamentoAtivo.Remove(agendamento.sequencia);
             }
         }
     }

@@ -43,9 +43,7 @@ namespace Repositorio.Services.Maintenance
                     this.logWarning = (bool)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Boolean, "logWarning", "false");
                     this.logSQL = (bool)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Boolean, "logSQL", "false");
                     this.logArquivo = (bool)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Boolean, "logArquivo", "false");
-                    // This default is the same file name as CleanService's. If both services share
-                    // the default folder, their log files differ only by the timestamp.
-                    this.nomeArquivoLog = (string)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Varchar, "nomeArquivoLog", "logCleanService");
+                    this.nomeArquivoLog = (string)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Varchar, "nomeArquivoLog", "logMDService");
                     this.CaminhoLog = (string)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Varchar, "CaminhoLog", "C:\\Temp");
                     this.TempoPadraoProcessamento = (int)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Integer, "TempoPadraoProcessamento", "15");
                     this.UrlWSDrateviovirtual2 = (string)cp.RetornaValor(nCodigoServico, ConsultaParametro.enuFormatoCampo.Varchar, "UrlWSDrateviovirtual2", "http://localhost/DrateVio/EDIWS/DrateVioVirtual2.asmx");

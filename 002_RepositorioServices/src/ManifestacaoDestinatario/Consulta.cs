@@ -64,9 +64,17 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
                             if (unidade != null)
                             {                                
                                 // A false CodigoRetorno is logged as an error and processing
-                                // continues. A failed query does not stop the event processing for
-                                // this branch.
-                                RetornoDrateVioVirtual2Simples vRetorno = webService.ConsultarNFeDestinatario(gp.codigo, em.codigo, fl.codigo, unidade.codigo);
+                                // continues. A failed query, or a call that throws (timeout,
+                                // network), does not stop the event processing for this branch.
+                                RetornoDrateVioVirtual2Simples vRetorno;
+                                try
+                                {
+                                    vRetorno = webService.ConsultarNFeDestinatario(gp.codigo, em.codigo, fl.codigo, unidade.codigo);
+                                }
+                                catch (Exception ex)
+                                {
+                                    vRetorno = new RetornoDrateVioVirtual2Simples() { CodigoRetorno = false, DescricaoRetorno = ex.Message };
+                                }
 
                                 //Sucesso na consulta
                                 if (vRetorno.CodigoRetorno == false)
