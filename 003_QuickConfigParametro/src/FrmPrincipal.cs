@@ -132,8 +132,9 @@ namespace QuickConfigParametro
                 var dados = Rep.Find(codigoServico, nomeParametro);
 
                 // Only the value column can be edited here, since the name column is read-only and
-                // every other column is hidden, so the edited cell holds the new value.
-                dados.valorparametro = dgvParametro.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                // every other column is hidden, so the edited cell holds the new value (null when the
+                // text was cleared, saved as empty).
+                dados.valorparametro = Convert.ToString(dgvParametro.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
 
 
                 Rep.Atualizar(dados);
