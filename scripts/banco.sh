@@ -15,5 +15,5 @@ if ! "$PGBIN/pg_isready" -q -h 127.0.0.1 -p 5432; then
 fi
 if [ -z "$(psql -h 127.0.0.1 -U postgres -tAc "select 1 from pg_database where datname = 'repositorio'")" ]; then
     psql -h 127.0.0.1 -U postgres -q -c "create database repositorio"
-    psql -h 127.0.0.1 -U postgres -q -v ON_ERROR_STOP=1 -d repositorio -f 006_RepositorioDAL/sql/schema.sql
+    psql -h 127.0.0.1 -U postgres -q -v ON_ERROR_STOP=1 -d repositorio -f Repositorio.DAL/sql/schema.sql
 fi
