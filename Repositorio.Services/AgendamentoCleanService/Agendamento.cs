@@ -33,7 +33,7 @@ namespace Repositorio.Services.AgendamentoCleanService
             string mensagemLog;
             try
             {
-                mensagemLog = string.Format("Verificando agendamentos ativos.");
+                mensagemLog = "Verificando agendamentos ativos.";
                 this.log.GravarLog(LogIncluir.enuTipoLog.Debug, this + ".VerificarAgendamentos", mensagemLog);
 
                 //Buscar as agendamentos a serem processados
@@ -65,9 +65,6 @@ namespace Repositorio.Services.AgendamentoCleanService
                                 continue;
                             }
 
-                            ThreadStart threadDelegate = null;
-                            ThreadStart threadDelegate1 = null;
-
                             //Montar a hora inicial e final da configuração do agendamento
                             var culture = new System.Globalization.CultureInfo("pt-BR");
                             // Builds today's date with the schedule's time of day through the
@@ -88,8 +85,7 @@ namespace Repositorio.Services.AgendamentoCleanService
                                 this.log.GravarLog(LogIncluir.enuTipoLog.Debug, this + ".VerificarAgendamentos", mensagemLog);
 
                                 //Iniciar a thread para processar o registro atual do agendamento, o mesmo será executado assim que a hora atual  esteja no intervalo maximo de 1 hora a partir da hora atual
-                                if (threadDelegate == null) threadDelegate = new ThreadStart(() => this.DeletarRegistro(agendamento, DiferencaHoraExecucaoInicial));
-                                Thread newThread = new Thread(threadDelegate);
+                                Thread newThread = new Thread(() => this.DeletarRegistro(agendamento, DiferencaHoraExecucaoInicial));
                                 newThread.IsBackground = true;
                                 newThread.Start();
                             }
@@ -100,10 +96,9 @@ namespace Repositorio.Services.AgendamentoCleanService
 
 
                                 //Iniciar a thread para processar o registro atual do agendamento
-                                if (threadDelegate1 == null) threadDelegate1 = new ThreadStart(() => this.DeletarRegistro(agendamento, new TimeSpan(0)));
-                                Thread newThread1 = new Thread(threadDelegate1);
-                                newThread1.IsBackground = true;
-                                newThread1.Start();
+                                Thread newThread = new Thread(() => this.DeletarRegistro(agendamento, new TimeSpan(0)));
+                                newThread.IsBackground = true;
+                                newThread.Start();
                             }
                         }
                         else
@@ -185,11 +180,10 @@ namespace Repositorio.Services.AgendamentoCleanService
                         //executa o processo de deleção para o agendamento
                         using (fnc_delecaodinamica_registroFuncao _fnc_delecaodinamica_registroFuncao = new fnc_delecaodinamica_registroFuncao(log.GravaLog))
                         {
-                            fnc_delecaodinamica_registro retornoDelecao = null;
                             // Arguments in order: table name and date field, each quoted with
                             // single quotes doubled; days to keep; batch size; the built condition
                             // quoted, or NULL when empty; and "true".
-                            retornoDelecao = _fnc_delecaodinamica_registroFuncao.ExecuteProc("fnc_delecaodinamica_registro", new string[] { "'" + (agendamento.nometabela ?? "").Replace("'", "''") + "'", "'" + (agendamento.campodatafiltro ?? "").Replace("'", "''") + "'", agendamento.qtddiapermanece.ToString(), agendamento.qtddelecaoregistro.ToString(), (!String.IsNullOrEmpty(retornoMontagemCondicao.condicao) ? "'" + retornoMontagemCondicao.condicao + "'" : "NULL"), "true" }).FirstOrDefault();
+                            fnc_delecaodinamica_registro retornoDelecao = _fnc_delecaodinamica_registroFuncao.ExecuteProc("fnc_delecaodinamica_registro", new string[] { "'" + (agendamento.nometabela ?? "").Replace("'", "''") + "'", "'" + (agendamento.campodatafiltro ?? "").Replace("'", "''") + "'", agendamento.qtddiapermanece.ToString(), agendamento.qtddelecaoregistro.ToString(), (!String.IsNullOrEmpty(retornoMontagemCondicao.condicao) ? "'" + retornoMontagemCondicao.condicao + "'" : "NULL"), "true" }).FirstOrDefault();
 
                             //Se o retorno da quantidade de registros processados pela procedure de delação for 0, significa que a tabela não possui mais registros para serem deletados e dessa forma o processamento do agendamento atual deve ser finalizado
                             if (retornoDelecao.linhasafetadas == 0)
