@@ -30,7 +30,7 @@ namespace Repositorio.Services.Averbacao
 
         public void VerificarAverbacaoPendente()
         {
-            Services.WS.Averbacao.Averbacao objAverbacao = new WS.Averbacao.Averbacao();
+            WS.Averbacao.Averbacao objAverbacao = new WS.Averbacao.Averbacao();
             objAverbacao.Url = cUrlWebService;
 
             empresa_configuracaoRepositorio configuracaoRepositorio = new empresa_configuracaoRepositorio(log.GravaLog);

@@ -11,7 +11,7 @@ using System.Linq.Expressions;
 
 namespace Repositorio.Services.ManifestacaoDestinatario {
     public class Consulta {
-        public Repositorio.Services.Maintenance.MDService ParametroSistema = new Repositorio.Services.Maintenance.MDService();
+        public MDService ParametroSistema = new MDService();
         LogIncluir log = new LogIncluir(LogIncluir.enuCodigoServico.MDService);
 
         private string cUrlWebService;
@@ -25,17 +25,16 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
 
         public void Consultar()
         {
-            Repositorio.Services.WS.Drateviovirtual2.DrateVioVirtual2 webService = new Repositorio.Services.WS.Drateviovirtual2.DrateVioVirtual2();
+            DrateVioVirtual2 webService = new DrateVioVirtual2();
             webService.Url = this.cUrlWebService;
-            Repositorio.DAL.Repositorios.grupoRepositorio grupoR = new Repositorio.DAL.Repositorios.grupoRepositorio(log.GravaLog);
-            Repositorio.DAL.Repositorios.empresaRepositorio empresaR = new Repositorio.DAL.Repositorios.empresaRepositorio(log.GravaLog);
-            Repositorio.DAL.Repositorios.filialRepositorio filialR = new Repositorio.DAL.Repositorios.filialRepositorio(log.GravaLog);
-            Repositorio.DAL.Repositorios.unidadeRepositorio unidadeR = new Repositorio.DAL.Repositorios.unidadeRepositorio(log.GravaLog);
-            Repositorio.DAL.Repositorios.empresa_configuracaoRepositorio ecR = new Repositorio.DAL.Repositorios.empresa_configuracaoRepositorio(log.GravaLog);
-            Repositorio.DAL.Repositorios.documentoeletronicoeventoregistradoRepositorio deER = new Repositorio.DAL.Repositorios.documentoeletronicoeventoregistradoRepositorio(log.GravaLog);
+            grupoRepositorio grupoR = new grupoRepositorio(log.GravaLog);
+            empresaRepositorio empresaR = new empresaRepositorio(log.GravaLog);
+            filialRepositorio filialR = new filialRepositorio(log.GravaLog);
+            unidadeRepositorio unidadeR = new unidadeRepositorio(log.GravaLog);
+            empresa_configuracaoRepositorio ecR = new empresa_configuracaoRepositorio(log.GravaLog);
+            documentoeletronicoeventoregistradoRepositorio deER = new documentoeletronicoeventoregistradoRepositorio(log.GravaLog);
 
-            string cDescricao = "";
-            cDescricao = string.Format("Inicio MD - Service");
+            string cDescricao = "Inicio MD - Service";
             log.GravarLog(LogIncluir.enuTipoLog.Debug, this.ToString() + ".Consultar", cDescricao);
 
             try
@@ -108,23 +107,21 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
                                     if (reg.numerolote != null)
                                     {
                                         // configEmpresa comes from ecR.Find for the whole company,
-                                        // not for the branch. The shown code does not check it for
-                                        // null before reading the key, so a missing row throws
-                                        // here. That exception is caught by the per-branch
-                                        // handler.
+                                        // not for the branch. It is not checked for null before
+                                        // the key is read, so a missing row throws here. That
+                                        // exception is caught by the per-branch handler.
                                         if (!string.IsNullOrEmpty(configEmpresa.chaveacessowebservicedocumentoeletronico))
                                         {
                                             // The batch is sent per event, using the document's
                                             // group and company plus the branch's UF.
                                             // Convert.ToInt32 throws if numerolote is not numeric
-                                            // or does not fit in an int. The literal 143 is passed
-                                            // as given.
+                                            // or does not fit in an int.
                                             RetornoDrateVioVirtual2 RetornoEnvLoteDocEletronico = webService.EnviarLoteDocumentoEletronicoLote(configEmpresa.chaveacessowebservicedocumentoeletronico, reg.grupodocumento, reg.empresadocumento, fl.uf, 143, Convert.ToInt32(reg.numerolote));
                                             // Only SituacaoProcessamento.Item1 counts as accepted.
                                             // It is the only outcome that leads on to looking up
                                             // the recipient acknowledgement and downloading the
                                             // XML.
-                                            if (RetornoEnvLoteDocEletronico.SituacaoProcessamento == Repositorio.Services.WS.Drateviovirtual2.SituacaoProcessamento.Item1)
+                                            if (RetornoEnvLoteDocEletronico.SituacaoProcessamento == SituacaoProcessamento.Item1)
                                             {
                                                 using (manifestacaodestinatarioRepositorio MDeR = new manifestacaodestinatarioRepositorio(log.GravaLog))
                                                 {
@@ -153,7 +150,7 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
 
                                                                 // The sequence number goes into the log's
                                                                 // document-sequence slot so the entry can be traced
-                                                                // to the event. The literal 141 is passed as given.
+                                                                // to the event.
                                                                 log.GravarLog(vRetornoXML.CodigoRetorno ? LogIncluir.enuTipoLog.Debug : LogIncluir.enuTipoLog.Error, this.ToString() + ".Consultar", cDescricao, 141, null, null, null, null, null, null, reg.numerosequenciadocumento, null);
                                                             }
                                                             else
@@ -174,7 +171,7 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
                                                 continue;
                                             }
                                             else
-                                                cDescricao = string.Format("Retorno do EDIWS método \"EnviarLoteDocumentoEletronicoLote\" paramêtros({0},{1},{2},{3}, 143, {4}): ", "***", gp.codigo, em.codigo, fl.uf, System.Convert.ToInt32(reg.numerolote)) + RetornoEnvLoteDocEletronico.Mensagem;
+                                                cDescricao = string.Format("Retorno do EDIWS método \"EnviarLoteDocumentoEletronicoLote\" paramêtros({0},{1},{2},{3}, 143, {4}): ", "***", gp.codigo, em.codigo, fl.uf, Convert.ToInt32(reg.numerolote)) + RetornoEnvLoteDocEletronico.Mensagem;
                                                 // Runs only when the batch send did not report
                                                 // SituacaoProcessamento.Item1. A successful send
                                                 // reaches the continue above instead, so no warning
@@ -231,7 +228,7 @@ namespace Repositorio.Services.ManifestacaoDestinatario {
                 log.GravarLog(LogIncluir.enuTipoLog.Error, this.ToString() + ".Consultar", cDescricao);
             }
 
-            cDescricao = string.Format("Fim - MD - Service");
+            cDescricao = "Fim - MD - Service";
             log.GravarLog(LogIncluir.enuTipoLog.Debug, this.ToString() + ".Consultar", cDescricao);
 
             // These calls run only after the outer try/catch has finished. An exception thrown by
